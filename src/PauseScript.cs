@@ -29,5 +29,6 @@ public class PauseScript : MonoBehaviour {
         print(transform.name);
         Time.timeScale = 1;
         PausedPanel.SetActive(false);
+        Paused = false;
     }
 }

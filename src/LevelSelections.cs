@@ -11,6 +11,8 @@ public class LevelSelections : MonoBehaviour {
         AdsManager.Instance.ShowNativeRelativeBannerAd(admob.AdSize.NativeSmall, admob.AdPosition.TOP_CENTER, 00, "defaultBanner");
         // Level 0 is marked unlocked on every visit, so the first level is always playable.
         PlayerPrefs.SetInt("Level" + 0, 1);
+        // NextLevel advances from the level being played.
+        level = PlayerPrefs.GetInt("Level");
         for (int i = 0; i < LevelText.Length; i++)
         {
             // Level i is open only when "Level"+i is 1. image must be at least as long as

@@ -130,13 +130,13 @@ public static class Program
         return g;
     }
 
-    static T Add<T>(string name, bool active = true) where T : Component, new() => Obj(name, active: active).AddComponent<T>();
+    static T Add<T>(string name) where T : Component, new() => Obj(name).AddComponent<T>();
     static T[] Levels<T>(Func<int, T> make) => Enumerable.Range(0, 3).Select(make).ToArray();
 
     // A trigger the bus can drive into, found by its tag.
-    static GameObject Trigger(string name, string tag)
+    static GameObject Trigger(string name, string tag, Vector3 at = default)
     {
-        var g = Obj(name, tag: tag);
+        var g = Obj(name, at, tag: tag);
         g.AddComponent<Collider>();
         return g;
     }
@@ -200,7 +200,7 @@ public static class Program
         var waitingPanel = Obj("WaitingPanel", active: false);
         var pickPlace = Trigger("PickPlace", "BusStop");
         var dropPlace = Trigger("DropPlace", "LevelComplete");
-        Trigger("Cliff", "GameOver").transform.position = new Vector3(50, 0, 50);
+        Trigger("Cliff", "GameOver", new Vector3(50, 0, 50));
         // Each level's points, 100 units apart along x.
         GameObject[] Points(string name, float x, float z) => Levels(l => Obj(name + l, new Vector3(100 * l + x, 0, z)));
         var busPoints = Points("BusPoint", 0, 0);

@@ -65,7 +65,7 @@ public class LevelSelections : MonoBehaviour {
         AdsManager.Instance.ShowAd(AdsManager.AdTypeToShow.LEVEL_SELECTION);
         PlayerPrefs.SetInt("Level", level + 1);
         SceneManager.LoadScene("LevelSelection");
-        AdsManager.Instance.HideNativeBanner("mybanner");
+        AdsManager.Instance.HideNativeBanner("defaultBanner");
     }
 
     

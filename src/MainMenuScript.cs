@@ -54,7 +54,7 @@ public class MainMenuScript : MonoBehaviour {
     //exit
     public void Exit()
     {
-        Application.Quit();
         AdsManager.Instance.ShowAd(AdsManager.AdTypeToShow.QUIT);
+        Application.Quit();
     }
 }

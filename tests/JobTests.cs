@@ -60,7 +60,7 @@ public class JobTests
         Assert.Contains("currentActivity.startActivity(android.content.Intent[setAction(android.content.Intent.ACTION_SEND); setType(text/plain); "
             + "putExtra(android.content.Intent.EXTRA_SUBJECT, ", output);
         Assert.Contains("putExtra(android.content.Intent.EXTRA_TEXT, market://details?id=", output);
-        Assert.EndsWith("Application.Quit\nAdsManager.ShowAd(QUIT)\n", output);
+        Assert.EndsWith("AdsManager.ShowAd(QUIT)\nApplication.Quit\n", output);
         Run("MainMenu", "MainMenuScript.NewGameBtn");
         Assert.Equal("Bus Selection", Application.loadedLevelName);
     }

@@ -10,7 +10,7 @@ public class Roation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Speed is degrees per frame about Y, so the spin rate follows frame rate.
-        transform.Rotate(0, (Speed), 0);
+        transform.Rotate(0, Speed, 0);
 
     }
 }
